@@ -27,7 +27,7 @@ public class NetworkManager : MonoBehaviour
 
 	private string APPLICATION_ID = "YOUR_PARSE_APPLICATION_ID";
 	private string REST_API_KEY = "YOUR_PARSE_REST_API_KEY";
-	private string MAIN_URL = "https://api.parse.com";
+	public string MAIN_URL = "https://api.parse.com";
 	private string FUNCTION_GET_DATA_FROM_SERVER = "/1/classes/";
 	
 	void Awake()

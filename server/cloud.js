@@ -1,0 +1,2 @@
+// Answers with the parameters it was sent, as the "result" that NetworkManager.POST reads.
+Parse.Cloud.define('echo', (request) => request.params);
