@@ -15,11 +15,10 @@ public class NetworkManager : MonoBehaviour
 	{
 		get
 		{
-			// Until Awake has run, this creates a component with new, which is not attached to any
-			// GameObject.
+			// Until Awake has run, this puts a new component on a new GameObject.
 			if (m_Instance == null)
 			{
-				m_Instance = new NetworkManager();
+				m_Instance = new GameObject("NetworkManager").AddComponent<NetworkManager>();
 			}
 			return m_Instance;
 		}
@@ -56,9 +55,8 @@ public class NetworkManager : MonoBehaviour
 		)
 	{
 		string url = MAIN_URL + FUNCTION_GET_DATA_FROM_SERVER + className + "?";
-		// The filter is built as a one-field JSON equality object and URL-escaped as a whole; key
-		// and value are not JSON-escaped first.
-		url += "&where=" + WWW.EscapeURL("{\"" + key + "\":\"" + value + "\"}");
+		// The filter is built as a one-field JSON equality object and URL-escaped as a whole.
+		url += "&where=" + WWW.EscapeURL("{\"" + EscapeJson(key) + "\":\"" + EscapeJson(value) + "\"}");
 		GET(url, callback);
 	}
 
@@ -88,9 +86,7 @@ public class NetworkManager : MonoBehaviour
 		{
 			foreach (KeyValuePair<string, string> entry in data)
 			{
-				// Keys and values are inserted unescaped, so a quote or backslash in either
-				// produces invalid JSON.
-				postData = postData + "\"" + entry.Key + "\": \"" + entry.Value + "\"," ; 
+				postData = postData + "\"" + EscapeJson(entry.Key) + "\": \"" + EscapeJson(entry.Value) + "\"," ; 
 			}
 		}
 		postData += "\"Data\":0," ; 
@@ -106,6 +102,12 @@ public class NetworkManager : MonoBehaviour
 		headers.Add("Content-Length", encoding.GetBytes(postData).Length.ToString());
 		WWW www = new WWW(url, encoding.GetBytes(postData), headers);  
 		StartCoroutine(WaitFromServer(www, callback));  
+	}
+
+	// Escapes a backslash and a quote for a JSON string.
+	private static string EscapeJson(string text)
+	{
+		return text.Replace("\\", "\\\\").Replace("\"", "\\\"");
 	}
 
 	IEnumerator WaitFromServer(WWW www, OnServerCallback callback)

@@ -24,7 +24,7 @@ public class NetworkManagerTests
 	public void QueryFindsOnlyTheObjectWhoseFieldEqualsTheValue()
 	{
 		string suffix = Guid.NewGuid().ToString();
-		string name = "Brien" + suffix;
+		string name = "O\"Brien\\" + suffix;
 		NetworkManager.Instance.POST(m_Url + "/1/classes/GameScore", new Dictionary<string, string> { { "playerName", name } }, Keep);
 		NetworkManager.Instance.POST(m_Url + "/1/classes/GameScore", new Dictionary<string, string> { { "playerName", "Other" + suffix } }, Keep);
 		NetworkManager.Instance.DoGetDataFromServer("GameScore", "playerName", name, Keep);
