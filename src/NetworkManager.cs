@@ -107,7 +107,7 @@ public class NetworkManager : MonoBehaviour
 	// Escapes a backslash and a quote for a JSON string.
 	private static string EscapeJson(string text)
 	{
-		return text.Replace("\\", "\\\\").Replace("\"", "\\\"");
+		return (text ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"");
 	}
 
 	IEnumerator WaitFromServer(WWW www, OnServerCallback callback)
